@@ -228,11 +228,3 @@ namespace UnityEngine.UIElements
         public void Click() => clicked?.Invoke();
     }
 }
-
-namespace UnityEngine.Serialization
-{
-    // Only so that TooltipManager's using compiles: nothing calls it
-    public class SerializationNamespace
-    {
-    }
-}

@@ -3,7 +3,6 @@ using System.Timers;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UIElements;
-using UnityEngine.Serialization;
 using Timer = System.Timers.Timer;
 
 
