@@ -46,7 +46,7 @@ public class CommunicationManager : MonoBehaviour
     [SerializeField]
     public TMPro.TextMeshProUGUI _textCountDown;
     private int _timerInterval = 1000;
-    private int steps = 3;
+    private int _steps = 3;
     private Timer _timer;
     private bool _run;
     private static string infoCalibration = "Be sure to keep the hand aligned to the floor as shown in the picture during ALL calibration phase!";
@@ -110,19 +110,19 @@ public class CommunicationManager : MonoBehaviour
         }
         if (_run == true )
         {
-            if (steps == 0)
+            if (_steps == 0)
             {
                 _timer.Stop();
-                _textCountDown.text = "Calibrating... " + steps.ToString();
+                _textCountDown.text = "Calibrating... " + _steps.ToString();
                 _textCountDown.text = infoCalibration;
                 CancelCalibration();
-                steps = 3;
+                _steps = 3;
                 _gameObjectMainPanel.SetActive(true);
             }
             else
             {
                 _gameObjectMainPanel.SetActive(false);
-                _textCountDown.text = "Calibrating... " + steps.ToString();
+                _textCountDown.text = "Calibrating... " + _steps.ToString();
             }
             _run = false;
         }     
@@ -143,7 +143,7 @@ public class CommunicationManager : MonoBehaviour
     }
     public void TimerElapsed(System.Object sender, ElapsedEventArgs e)
     {
-        steps = steps - 1;
+        _steps = _steps - 1;
         _run = true;
     }
     //----------------------------------------------------------------
@@ -179,7 +179,7 @@ public class CommunicationManager : MonoBehaviour
     public void StartCalibrationConfirm()
     {
         if (_weArtController.Client.IsConnected) {
-            _textCountDown.text = "Calibrating... " + steps.ToString();
+            _textCountDown.text = "Calibrating... " + _steps.ToString();
             _timer.Start();
             _weArtController.Client.StartCalibration();
             _gameObject4.SetActive(true);

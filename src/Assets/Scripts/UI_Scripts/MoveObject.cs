@@ -15,54 +15,54 @@ public class MoveObject : MonoBehaviour
     private float _maxLimitY = 0.529f;
     private float _minLimitZ = 0.077f;
     private float _maxLimitZ = 1.4f;
-    private Vector3 Vec;
+    private Vector3 _position;
     private Vector3 initialPosition;
 
     private void Start()
     {
-        Vec = transform.localPosition;
-        initialPosition = Vec;
+        _position = transform.localPosition;
+        initialPosition = _position;
     }
 
     private void Update()
     {
-        Vec.x += Input.GetAxis("Horizontal") * Time.deltaTime * moveSpeed_XZ;
-        Vec.z += Input.GetAxis("Vertical") * Time.deltaTime * moveSpeed_XZ;
+        _position.x += Input.GetAxis("Horizontal") * Time.deltaTime * moveSpeed_XZ;
+        _position.z += Input.GetAxis("Vertical") * Time.deltaTime * moveSpeed_XZ;
 
         if (Input.GetKey(KeyCode.E))
         {
-            Vec.y += Time.deltaTime * moveSpeed_Y;
+            _position.y += Time.deltaTime * moveSpeed_Y;
         }
         else if (Input.GetKey(KeyCode.Q))
         {
-            Vec.y -= Time.deltaTime * moveSpeed_Y;
+            _position.y -= Time.deltaTime * moveSpeed_Y;
         }
-        if (Vec.x >= _maxLimitX)
+        if (_position.x >= _maxLimitX)
         {
-            Vec.x = _maxLimitX;
+            _position.x = _maxLimitX;
         }
-        else if (Vec.x <= _minLimitX)
+        else if (_position.x <= _minLimitX)
         {
-            Vec.x = _minLimitX;
+            _position.x = _minLimitX;
         }
 
-        if (Vec.z >= _maxLimitZ)
+        if (_position.z >= _maxLimitZ)
         {
-            Vec.z = _maxLimitZ;
+            _position.z = _maxLimitZ;
         }
-        else if (Vec.z <= _minLimitZ)
+        else if (_position.z <= _minLimitZ)
         {
-            Vec.z = _minLimitZ;
+            _position.z = _minLimitZ;
         }
 
-        if (Vec.y >= _maxLimitY)
+        if (_position.y >= _maxLimitY)
         {
-            Vec.y = _maxLimitY;
+            _position.y = _maxLimitY;
         }
-        else if (Vec.y <= _minLimitY)
+        else if (_position.y <= _minLimitY)
         {
-            Vec.y = _minLimitY;
+            _position.y = _minLimitY;
         }
-        transform.localPosition = Vec;
+        transform.localPosition = _position;
     }
 }

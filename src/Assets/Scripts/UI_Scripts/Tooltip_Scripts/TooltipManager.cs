@@ -15,14 +15,14 @@ public class TooltipManager: MonoBehaviour,
     private GameObject _tooltipInfoIcon;
     [SerializeField]
     private GameObject _tooltipInfoIconOn;
-    private int _intervalTimer = 1000;
+    private int _timerInterval = 1000;
     private Timer _timer;
     private int _steps;
 
     // Start is called before the first frame update
     void Start()
     {
-        _timer = new Timer(_intervalTimer);
+        _timer = new Timer(_timerInterval);
         _timer.Elapsed += TimerElapsed;
         _timer.Start();
         _gameObject_Tooltip.SetActive(true);
