@@ -93,7 +93,7 @@ public class CommunicationManager : MonoBehaviour
                     _gameObject2.SetActive(true);
                     if (_statusTracker.Devices.Count > 0 && _statusTracker.Devices.Count < 2)
                     {
-                        bool isRightHand = _statusTracker.Devices[0].HandSide == WeArt.Core.HandSide.Right;
+                        bool isRightHand = _statusTracker.Devices[0].HandSide == HandSide.Right;
                         if (_gameObject_RightHand != null && _gameObject_LeftHand != null)
                         {
                             _gameObject_RightHand.SetActive(isRightHand);
@@ -108,12 +108,11 @@ public class CommunicationManager : MonoBehaviour
                 }
             }
         }
-        if (_run == true )
+        if (_run)
         {
             if (_steps == 0)
             {
                 _timer.Stop();
-                _textCountDown.text = "Calibrating... " + _steps.ToString();
                 _textCountDown.text = infoCalibration;
                 CancelCalibration();
                 _steps = 3;
@@ -122,7 +121,7 @@ public class CommunicationManager : MonoBehaviour
             else
             {
                 _gameObjectMainPanel.SetActive(false);
-                _textCountDown.text = "Calibrating... " + _steps.ToString();
+                _textCountDown.text = "Calibrating... " + _steps;
             }
             _run = false;
         }     
@@ -141,7 +140,7 @@ public class CommunicationManager : MonoBehaviour
         _gameObject1.SetActive(true);
         GameObject.Find("EventSystem").GetComponent<UnityEngine.EventSystems.EventSystem>().SetSelectedGameObject(null);
     }
-    public void TimerElapsed(System.Object sender, ElapsedEventArgs e)
+    public void TimerElapsed(object sender, ElapsedEventArgs e)
     {
         _steps = _steps - 1;
         _run = true;
@@ -179,7 +178,7 @@ public class CommunicationManager : MonoBehaviour
     public void StartCalibrationConfirm()
     {
         if (_weArtController.Client.IsConnected) {
-            _textCountDown.text = "Calibrating... " + _steps.ToString();
+            _textCountDown.text = "Calibrating... " + _steps;
             _timer.Start();
             _weArtController.Client.StartCalibration();
             _gameObject4.SetActive(true);

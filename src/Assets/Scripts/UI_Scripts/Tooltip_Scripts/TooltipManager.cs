@@ -38,7 +38,7 @@ public class TooltipManager: MonoBehaviour,
                 if (_gameObject_Tooltip)
                 {
                     _gameObject_Tooltip.SetActive(false);
-                };
+                }
                 _timer.Stop();
                 _timer = null;
             }
@@ -58,7 +58,7 @@ public class TooltipManager: MonoBehaviour,
         _tooltipInfoIcon.SetActive(true);
         _tooltipInfoIconOn.SetActive(false);
     }
-    public void TimerElapsed(System.Object sender, ElapsedEventArgs e)
+    public void TimerElapsed(object sender, ElapsedEventArgs e)
     {
         _steps = _steps + 1;
     }
